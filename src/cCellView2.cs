@@ -54,7 +54,7 @@ public class cCellView2 : MonoBehaviour
     /// <summary>
     /// The caller decides correctness; this method only stores it and updates the labels.
     /// </summary>
-    public void setNumber(int num,bool isCorrect)
+    public void setNumber(int num,bool isCorrect = false)
     {
         m_number = num;
         m_isCorrect = isCorrect;

@@ -316,7 +316,7 @@ public class cGame : MonoBehaviour
 		for (int i = 0; i < 9; i++) {
 			for (int j = 0; j < 9; j++) {
 				
-				GameObject cell = new GameObject();
+				GameObject cell = Instantiate(Resources.Load("Cell")) as GameObject;
 				SpriteRenderer sr = cell.AddComponent<SpriteRenderer>();
 				
 				BoxCollider bCollider = cell.AddComponent<BoxCollider>();

@@ -61,6 +61,7 @@ public class cOptions : MonoBehaviour
 		
 		//закроем~откроем подсказки в игре
 		cGameManager2.m_isNeedHideOrShowTips = true;
+		cGameManager.m_isNeedHideOrShowTips = true;
 	}
 	
 	private void onMusicVolume()
