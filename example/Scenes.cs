@@ -198,19 +198,11 @@ public static class Scenes
 		win.SetActive(false);
 	}
 
-	private static void Widget<T>(GameObject win, string group, string name, string function) where T : MonoBehaviour, new()
+	private static void Widget<T>(GameObject win, string group, string name, string function) where T : UIValueWidget, new()
 	{
 		T widget = Obj(name, Obj(group, win)).AddComponent<T>();
-		if (widget is UICheckbox checkbox)
-		{
-			checkbox.eventReceiver = win;
-			checkbox.functionName = function;
-		}
-		else if (widget is UISlider slider)
-		{
-			slider.eventReceiver = win;
-			slider.functionName = function;
-		}
+		widget.eventReceiver = win;
+		widget.functionName = function;
 	}
 
 	private static GameObject ExitWindow(GameObject code)
@@ -319,11 +311,16 @@ public static class Scenes
 		return go;
 	}
 
-	/// <summary>A button at a place of its own, away from the board.</summary>
+	/// <summary>A clickable object at a place of its own, away from the board.</summary>
+	private static GameObject Placed(string name, GameObject parent)
+	{
+		s_slot++;
+		return Clickable(name, parent, 10f + s_slot % 10, 10f + s_slot / 10, -1f, 0.9f);
+	}
+
 	private static GameObject Button(string name, GameObject parent, GameObject target, string function, string value = "")
 	{
-		GameObject go = Clickable(name, parent, 10f + s_slot % 10, 10f + s_slot / 10, -1f, 0.9f);
-		s_slot++;
+		GameObject go = Placed(name, parent);
 		Receiver(go.AddComponent<cButton>(), target, function, value);
 		return go;
 	}
@@ -337,8 +334,7 @@ public static class Scenes
 
 	private static GameObject Extended(string name, GameObject parent, GameObject window)
 	{
-		GameObject go = Clickable(name, parent, 10f + s_slot % 10, 10f + s_slot / 10, -1f, 0.9f);
-		s_slot++;
+		GameObject go = Placed(name, parent);
 		go.AddComponent<cButtonExtended>().m_windows = new[] { window };
 		return go;
 	}

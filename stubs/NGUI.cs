@@ -13,10 +13,23 @@ public class UISprite : MonoBehaviour
 	public string spriteName = string.Empty;
 }
 
-public class UICheckbox : MonoBehaviour
+/// <summary>What the checkbox and the slider share: the message sent when their value is set.</summary>
+public class UIValueWidget : MonoBehaviour
 {
 	public GameObject eventReceiver;
 	public string functionName = string.Empty;
+
+	protected void notify(object value)
+	{
+		if (eventReceiver != null && functionName != string.Empty)
+		{
+			eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
+
+public class UICheckbox : UIValueWidget
+{
 	private bool m_checked;
 
 	public bool isChecked
@@ -25,18 +38,13 @@ public class UICheckbox : MonoBehaviour
 		set
 		{
 			m_checked = value;
-			if (eventReceiver != null && functionName != string.Empty)
-			{
-				eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
-			}
+			notify(value);
 		}
 	}
 }
 
-public class UISlider : MonoBehaviour
+public class UISlider : UIValueWidget
 {
-	public GameObject eventReceiver;
-	public string functionName = string.Empty;
 	private float m_value;
 
 	public float sliderValue
@@ -45,10 +53,7 @@ public class UISlider : MonoBehaviour
 		set
 		{
 			m_value = value;
-			if (eventReceiver != null && functionName != string.Empty)
-			{
-				eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
-			}
+			notify(value);
 		}
 	}
 }

@@ -46,12 +46,15 @@ public class MenuTests
 	{
 		cGlobal.clearSaveGameFile();
 		string output = Play.Start("MainMenu", "show WinMain", "click Hard", "show WinMain", "show WinModes",
-			"click BackToMenu", "show WinModes", "click Medium", "click Sohei");
+			"click BackToMenu", "show WinModes", "click Butt_exit", "show WinExit", "click ExitNo", "show WinExit",
+			"click Medium", "click Sohei");
 
 		Assert.DoesNotContain("Butt_ContinueGame", output);
 		Assert.Contains("no active object: WinMain", output);
 		Assert.Contains("WinModes\n  Classic", output);
 		Assert.Contains("no active object: WinModes", output);
+		Assert.Contains("WinExit\n  ExitYes", output);
+		Assert.Contains("no active object: WinExit", output);
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.Equal(1, cGlobal.m_difficulty);
 		Assert.Equal(288, Play.Cells().Count);
