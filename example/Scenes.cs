@@ -95,7 +95,7 @@ public static class Scenes
 		GameObject menu = Obj("WinMenu");
 		Button("Restart", menu, code, "onRestart");
 		Button("MainMenu", menu, code, "onMainMenu");
-		Button("ExitGame", menu, code, "onExitGame");
+		Button("ExitGame", menu, code, "onExitGame").AddComponent<cButtonExtended>().m_windows = new[] { menu };
 		Shared(menu);
 		menu.SetActive(false);
 		GameObject exit = ExitWindow(code);

@@ -94,9 +94,11 @@ public class GameTests
 		Assert.Contains("no active object: WinMenu", Play.Run("key Escape", "show WinMenu"));
 
 		Assert.Contains("WinExit\n  ExitYes", Play.Run("click Menu", "click ExitGame", "show WinExit"));
-		Assert.Contains("no active object: WinExit", Play.Run("click ExitNo", "show WinExit"));
+		string output = Play.Run("show Camera1", "click ExitNo", "show WinExit", "show WinMenu", "show Camera1");
+		Assert.Contains("Camera1 blur=False\nm_numTimesBlurActivated = 1\nno active object: WinExit\nWinMenu\n  Restart", output);
+		Assert.EndsWith("Camera1 blur=True\n", output);
 
-		Assert.Contains("Difficulty: 0", Play.Run("click Menu", "click Restart"));
+		Assert.Contains("Difficulty: 0", Play.Run("click Restart"));
 		Assert.Null(GameObject.Find("WinMenu"));
 		Assert.Contains("WinStats", Play.Run("key Space J W", "show WinStats"));
 	}
