@@ -127,7 +127,7 @@ namespace UnityEngine
 
 		private static List<MonoBehaviour> Behaviours()
 		{
-			return ActiveObjects().ToList().SelectMany(go => go.m_components.OfType<MonoBehaviour>()).ToList();
+			return ActiveObjects().SelectMany(go => go.m_components.OfType<MonoBehaviour>()).ToList();
 		}
 
 		private static bool IsLive(MonoBehaviour mb)
