@@ -33,9 +33,9 @@ public class cGame : MonoBehaviour
 
 		Debug.Log (fail+" tries!");
 
-		// Blanks fixed cells at random until 33 remain, i.e. 48 empties; picks of already blank
-		// cells are retried.
-		int needEmptyValue = 81;
+		// Blanks fixed cells at random until 33 remain, i.e. 48 empties on a full grid; picks of
+		// already blank cells are retried.
+		int needEmptyValue = m_cells.FindAll(c => c.m_isFixed).Count;
 		while (needEmptyValue > 33) {
 
 			int index = Random.Range (0, m_cells.Count);
@@ -149,8 +149,9 @@ public class cGame : MonoBehaviour
 			getCellsInColumn (cell.m_x, m_cells, closeNumbers);
 			getCellsInSquare (cell.m_x, cell.m_y, m_cells, closeNumbers);
 			
-			// Candidates are computed before the new number is stored, so the cell's old value
-			// does not exclude itself.
+			// Candidates are computed with the cell emptied, before the new number is stored, so
+			// the cell's old value does not exclude itself.
+			cell.m_number = 0;
 			List<int> numbersPossible = getUniqueNumbersFor(closeNumbers);
 			
 			s += "\nPossible numbers:";

@@ -82,7 +82,7 @@ public class cGameManager : MonoBehaviour
 		}
 
 		// Reuses fail as the number of cells still to blank.
-		fail = 81 - needEmptyValueCount;
+		fail = m_cells.FindAll(c => c.m_isFixed).Count - needEmptyValueCount;
 		while (fail > 0) {
 			
 			int index = Random.Range (0, m_cells.Count);
@@ -251,8 +251,10 @@ public class cGameManager : MonoBehaviour
             int num = int.Parse(value);
             cCell cell = m_selectedCell.cell;
 
-            // A digit counts as correct when it was among the candidates computed before it was
-            // entered.
+            // A digit counts as correct when it was among the candidates computed with the cell
+            // emptied, before it was entered.
+            cell.m_number = 0;
+            cell.calcPossibleNumbers(m_cells);
             cell.m_isCorrect = false;
             foreach (int n in cell.m_possibleNumbers)
             {

@@ -23,7 +23,7 @@ public class cGroupCreator
 	{
 		if (Input.GetKeyDown(KeyCode.Space))
 		{
-			if (m_curGroup != null)
+			if (m_curGroup.m_cells.Count != 0)
 			{
 				m_groups.Add(m_curGroup);
 			}
@@ -47,16 +47,17 @@ public class cGroupCreator
 		{
 			// The file is written to the working directory and has to be moved into
 			// Resources/groups by hand.
-			StreamWriter outFile = new StreamWriter(cGlobal.m_puzzleName + "_groups.txt");
+			using StreamWriter outFile = new StreamWriter(cGlobal.m_puzzleName + "_groups.txt");
 			int x = 0;
+			List<string> names = new List<string>(m_names);
 			foreach (cCellsGroup cg in m_groups)
 			{
 				// A quad name is written before every nine groups, so the groups must be entered
 				// nine per quad after pressing N.
 				if (x == 0)
 				{
-					outFile.WriteLine(m_names[0]);
-					m_names.RemoveAt(0);
+					outFile.WriteLine(names[0]);
+					names.RemoveAt(0);
 				}
 				string ss = cg.asString();
 				if (ss.Length != 0)

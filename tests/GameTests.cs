@@ -146,9 +146,15 @@ public class GameTests
 			Assert.Equal(3, Play.Cells().Count(c => c == ". *"));
 			Play.Run("key Space");
 			Assert.Equal(0, Play.Cells().Count(c => c[2] == '*'));
-			Play.Run("click 9", "click 10", "key Space", "key S");
+			Play.Run("click 9", "click 10", "key Space", "key Space", "key S");
 
 			Assert.Equal("Grid\n0,1,2\n9,10\n", File.ReadAllText(folder + "/Classic_groups.txt"));
+
+			// A group ended with no cells adds nothing; a second save writes the quad's name again.
+			Play.Run(Enumerable.Range(18, 7).SelectMany(i => new[] { "click " + i, "key Space" }).ToArray());
+			Play.Run("key N", "click 27", "key Space", "key S");
+			string sevenGroups = string.Concat(Enumerable.Range(18, 7).Select(i => i + "\n"));
+			Assert.Equal("Grid\n0,1,2\n9,10\n" + sevenGroups + "Grid\n27\n", File.ReadAllText(folder + "/Classic_groups.txt"));
 		}
 		finally
 		{

@@ -39,6 +39,14 @@ public class OlderSceneTests
 		Assert.Matches("Timer text=\"00:\\d\\d\"\n  tittle\n    t_vin\\d", victory);
 		Play.Run("click Restart2");
 		Assert.Equal("Game", Application.loadedLevelName);
+
+		// Solved through the pads, each digit entered twice: a correct digit entered again stays correct.
+		Play.Start("cGameManager");
+		int[] grid = Play.Cells().Select(c => c[0] == '.' ? 0 : c[0] - '0').ToArray();
+		List<int> blanks = Enumerable.Range(0, 81).Where(i => grid[i] == 0).ToList();
+		Assert.True(Play.Solve(grid));
+		string solved = string.Concat(blanks.Select(i => Play.Run(Enumerable.Repeat(new[] { "click " + i % 9 + "," + i / 9, "click Num" + grid[i] }, 2).SelectMany(c => c).ToArray())));
+		Assert.Contains("[audio] play Victory1", solved);
 	}
 
 	[Fact]
@@ -64,7 +72,7 @@ public class OlderSceneTests
 		{
 			if (cells[i][0] == '.')
 			{
-				Play.Run("hover cell_" + i % 9 + "_" + i / 9, "key Alpha" + grid[i]);
+				Play.Run("hover cell_" + i % 9 + "_" + i / 9, "key Alpha" + grid[i], "key Alpha" + grid[i]);
 			}
 		}
 		Assert.Contains("WinStats\n  Title", Play.Run("show WinStats"));
