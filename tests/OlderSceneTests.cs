@@ -45,7 +45,12 @@ public class OlderSceneTests
 		int[] grid = Play.Cells().Select(c => c[0] == '.' ? 0 : c[0] - '0').ToArray();
 		List<int> blanks = Enumerable.Range(0, 81).Where(i => grid[i] == 0).ToList();
 		Assert.True(Play.Solve(grid));
-		string solved = string.Concat(blanks.Select(i => Play.Run(Enumerable.Repeat(new[] { "click " + i % 9 + "," + i / 9, "click Num" + grid[i] }, 2).SelectMany(c => c).ToArray())));
+		string solved = string.Empty;
+		foreach (int i in blanks)
+		{
+			string cell = "click " + i % 9 + "," + i / 9, digit = "click Num" + grid[i];
+			solved += Play.Run(cell, digit, cell, digit);
+		}
 		Assert.Contains("[audio] play Victory1", solved);
 	}
 
